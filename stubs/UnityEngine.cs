@@ -43,13 +43,6 @@ namespace UnityEngine
 					return false;
 			return true;
 		}
-		public bool Contains(Vector3 point)
-		{
-			for (int i = 0; i < 3; i++)
-				if (point[i] < min[i] || point[i] > max[i])
-					return false;
-			return true;
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -262,9 +255,9 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static void LoadLevel(string name) { Engine.Record("scene", name); }
-		public static void OpenURL(string url) { Engine.Record("url", url); }
-		public static void Quit() { Engine.Record("quit", ""); }
+		public static void LoadLevel(string name) { Engine.Record("scene " + name); }
+		public static void OpenURL(string url) { Engine.Record("url " + url); }
+		public static void Quit() { Engine.Record("quit"); }
 	}
 
 	public static class PlayerPrefs
@@ -289,7 +282,7 @@ namespace UnityEngine
 		public const float FrameTime = 1f / 60f;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<(float due, MonoBehaviour target, string method)> timers = new List<(float, MonoBehaviour, string)>();
-		/// <summary>What the game asked of the engine, as "scene X", "url X" or "quit ", oldest first.</summary>
+		/// <summary>What the game asked of the engine, as "scene X", "url X" or "quit", oldest first.</summary>
 		public static readonly List<string> Requests = new List<string>();
 		static bool mouseHeld, mousePressed, mouseReleased;
 		static GameObject mouseTarget;
@@ -306,10 +299,10 @@ namespace UnityEngine
 			Time.time = 0f;
 		}
 
-		internal static void Record(string kind, string what)
+		internal static void Record(string request)
 		{
-			Requests.Add(kind + " " + what);
-			Console.WriteLine("[engine] " + kind + " " + what);
+			Requests.Add(request);
+			Console.WriteLine("[engine] " + request);
 		}
 
 		public static void KeyDown(KeyCode key) { Input.keysDown.Add(key); }
@@ -365,7 +358,7 @@ namespace UnityEngine
 			Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			return objects.Where(o => o.activeInHierarchy)
 				.SelectMany(o => o.components.OfType<BoxCollider>()).Where(c => c.enabled)
-				.Where(c => { Bounds b = c.bounds; point.z = b.center.z; return b.Contains(point); })
+				.Where(c => { Bounds b = c.bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; })
 				.OrderBy(c => c.bounds.center.z).Select(c => c.gameObject).FirstOrDefault();
 		}
 	}
@@ -375,7 +368,7 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		public static void LoadScene(int sceneBuildIndex) { Engine.Record("scene", sceneBuildIndex.ToString()); }
+		public static void LoadScene(int sceneBuildIndex) { Engine.Record("scene " + sceneBuildIndex); }
 	}
 }
 

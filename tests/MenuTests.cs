@@ -49,7 +49,7 @@ public class MenuTests : SceneTest
 		menu.RateUs();
 		menu.MoreFun();
 		menu.Exit();
-		Assert.Equal(new[] { "scene 1", StorePage, "url https://play.google.com/store/apps/developer?id=Example+Studio", "quit " }, Engine.Requests);
+		Assert.Equal(new[] { "scene 1", StorePage, "url https://play.google.com/store/apps/developer?id=Example+Studio", "quit" }, Engine.Requests);
 	}
 
 	[Fact]
