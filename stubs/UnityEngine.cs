@@ -172,7 +172,6 @@ namespace UnityEngine
 				return scale;
 			}
 		}
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 	}
 
