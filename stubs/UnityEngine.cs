@@ -334,7 +334,7 @@ namespace UnityEngine
 			if (mouseReleased)
 				Mouse("OnMouseUp", mouseTarget);
 			foreach (MonoBehaviour behaviour in running)
-				if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
+				if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
 					behaviour.Call("Update");
 			foreach (var timer in timers.Where(t => t.due <= Time.time).ToList())
 			{
