@@ -210,7 +210,7 @@ public class DragDrill : MonoBehaviour {
 
 			// Only the current hole can be hit. A later hole in the list does not react out of
 			// order.
-			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (DrillHoles.transform.GetChild (0).GetComponent<BoxCollider> ().bounds)) {
+			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (Pointer.GetComponent<BoxCollider> ().bounds)) {
 
 				Pointer.SetActive (false);
 				DrillHoles.transform.GetChild (0).gameObject.SetActive (true);
@@ -231,7 +231,7 @@ public class DragDrill : MonoBehaviour {
 			} 
 		}
 		if (count == 2) {
-			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (DrillHoles.transform.GetChild (1).GetComponent<BoxCollider> ().bounds)) {
+			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (Pointer.GetComponent<BoxCollider> ().bounds)) {
 				DrillHoles.transform.GetChild (1).gameObject.SetActive (true);
 				DrillHoles.transform.GetChild (1).gameObject.transform.localScale = new Vector3 (0f, 0f, 0f);
 				iTween.MoveTo (gameObject, iTween.Hash ("x", DrillHoles.transform.GetChild (1).gameObject.transform.position.x + 0.85f, "y", DrillHoles.transform.GetChild (1).gameObject.transform.position.y - 0.3f, "time", 0.3f));
@@ -247,7 +247,7 @@ public class DragDrill : MonoBehaviour {
 			
 			
 		if (count == 3) {
-			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (DrillHoles.transform.GetChild (2).GetComponent<BoxCollider> ().bounds)) {
+			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (Pointer.GetComponent<BoxCollider> ().bounds)) {
 				iTween.MoveTo (gameObject, iTween.Hash ("x", DrillHoles.transform.GetChild (2).gameObject.transform.position.x + 0.85f, "y", DrillHoles.transform.GetChild (2).gameObject.transform.position.y - 0.3f, "time", 0.3f));
 				DrillHoles.transform.GetChild (2).gameObject.SetActive (true);
 				DrillHoles.transform.GetChild (2).gameObject.transform.localScale = new Vector3 (0f, 0f, 0f);
@@ -259,7 +259,7 @@ public class DragDrill : MonoBehaviour {
 			}
 		}
 		if (count == 4) {
-			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (DrillHoles.transform.GetChild (3).GetComponent<BoxCollider> ().bounds)) {
+			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (Pointer.GetComponent<BoxCollider> ().bounds)) {
 				iTween.MoveTo (gameObject, iTween.Hash ("x", DrillHoles.transform.GetChild (3).gameObject.transform.position.x + 0.85f, "y", DrillHoles.transform.GetChild (3).gameObject.transform.position.y - 0.3f, "time", 0.3f));
 				DrillHoles.transform.GetChild (3).gameObject.SetActive (true);
 				DrillHoles.transform.GetChild (3).gameObject.transform.localScale = new Vector3 (0f, 0f, 0f);
@@ -271,7 +271,7 @@ public class DragDrill : MonoBehaviour {
 			}
 		}
 		if (count == 5) {
-			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (DrillHoles.transform.GetChild (4).GetComponent<BoxCollider> ().bounds)) {
+			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (Pointer.GetComponent<BoxCollider> ().bounds)) {
 				iTween.MoveTo (gameObject, iTween.Hash ("x", DrillHoles.transform.GetChild (4).gameObject.transform.position.x + 0.85f, "y", DrillHoles.transform.GetChild (4).gameObject.transform.position.y - 0.3f, "time", 0.3f));
 				DrillHoles.transform.GetChild (4).gameObject.SetActive (true);
 				DrillHoles.transform.GetChild (4).gameObject.transform.localScale = new Vector3 (0f, 0f, 0f);
@@ -283,7 +283,7 @@ public class DragDrill : MonoBehaviour {
 			}
 		}
 		if (count == 6) {
-			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (DrillHoles.transform.GetChild (5).GetComponent<BoxCollider> ().bounds)) {
+			if (DrillAfterPick.GetComponent<BoxCollider> ().bounds.Intersects (Pointer.GetComponent<BoxCollider> ().bounds)) {
 				iTween.MoveTo (gameObject, iTween.Hash ("x", DrillHoles.transform.GetChild (5).gameObject.transform.position.x + 0.85f, "y", DrillHoles.transform.GetChild (5).gameObject.transform.position.y - 0.3f, "time", 0.3f));
 				DrillHoles.transform.GetChild (5).gameObject.SetActive (true);
 				DrillHoles.transform.GetChild (5).gameObject.transform.localScale = new Vector3 (0f, 0f, 0f);

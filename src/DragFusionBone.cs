@@ -64,9 +64,9 @@ public class DragFusionBone : MonoBehaviour {
 		Vector3 currentPosititon = Camera.main.ScreenToWorldPoint (currentScreenPoint) + offset;
 		transform.position = currentPosititon;
 
-		// Tested against FusionBone's collider even while that object is inactive, since it is
-		// switched on only after the hit.
-		if(GetComponent<BoxCollider>().bounds.Intersects(FusionBone.GetComponent<BoxCollider>().bounds))
+		// Tested against the pointer, which sits on FusionBone, since FusionBone is switched on only
+		// after the hit.
+		if(GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
 		{
 			iTween.ScaleTo (gameObject, iTween.Hash ("x", 0f, "y", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","RemoveClamp"));
 			FusionBone.SetActive (true);

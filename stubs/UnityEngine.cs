@@ -210,11 +210,13 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
-		/// <summary>World box from the object's position and scale, whether the object is active or not.</summary>
+		/// <summary>World box from the object's position and scale; empty at the origin while the collider is off or its object inactive.</summary>
 		public Bounds bounds
 		{
 			get
 			{
+				if (!enabled || !gameObject.activeInHierarchy)
+					return new Bounds();
 				Vector3 scale = transform.lossyScale;
 				return new Bounds(transform.position + center, new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), Math.Abs(size.z * scale.z)));
 			}

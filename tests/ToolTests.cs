@@ -255,7 +255,8 @@ public class ToolTests : SceneTest
 		drill.DrillAfterPick = Hidden("DrillAfterPick", -0.85f, -3.7211f, typeof(BoxCollider));
 		drill.DrillAfterPick.transform.parent = drill.transform;
 		drill.DrillAfterPick.GetComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
-		drill.Pointer = Hidden("Pointer");
+		drill.Pointer = Hidden("Pointer", 0f, 0f, typeof(BoxCollider));
+		drill.Pointer.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 1f);
 		drill.DrillHoles = Make("DrillHoles");
 		for (int i = 0; i < 6; i++)
 		{
@@ -296,8 +297,8 @@ public class ToolTests : SceneTest
 	public void BoneGraftClosesTheBones()
 	{
 		DragFusionBone graft = Make("Graft", 0f, -4.0211f, typeof(DragFusionBone), typeof(Animator)).GetComponent<DragFusionBone>();
-		graft.FusionBone = Hidden("FusionBone", 0f, 0f, typeof(BoxCollider));
-		graft.Pointer = Hidden("Pointer");
+		graft.FusionBone = Hidden("FusionBone", 1.5f, 0.5f, typeof(BoxCollider));
+		graft.Pointer = Hidden("Pointer", 0f, 0f, typeof(BoxCollider));
 		graft.LowerBone = Make("LowerBone", 0f, -2f);
 		graft.UpperBone = Make("UpperBone", 0f, 1f);
 		graft.LowerClamp = Make("LowerClamp");
@@ -306,7 +307,7 @@ public class ToolTests : SceneTest
 		graft.Wrench = Make("Wrench", 0f, -9f);
 		graft.ToolParticle = Make("ToolParticle");
 
-		Drag(0f, -4.0211f, 0f, 0f);
+		Drag(0f, -4.0211f, 1.5f, 0.5f);
 		Assert.True(graft.FusionBone.activeSelf);
 		Release();
 		Engine.Step(2.5f);
