@@ -260,8 +260,7 @@ public class ToolTests : SceneTest
 		drill.DrillHoles = Make("DrillHoles");
 		for (int i = 0; i < 6; i++)
 		{
-			GameObject hole = Hidden("Hole" + i, -2f + 0.8f * i, 0f, typeof(BoxCollider));
-			hole.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 1f);
+			GameObject hole = Hidden("Hole" + i, -2f + 0.8f * i, 0f);
 			hole.transform.parent = drill.DrillHoles.transform;
 		}
 		drill.Rod = Make("Rod", 0f, -9f);
@@ -297,7 +296,7 @@ public class ToolTests : SceneTest
 	public void BoneGraftClosesTheBones()
 	{
 		DragFusionBone graft = Make("Graft", 0f, -4.0211f, typeof(DragFusionBone), typeof(Animator)).GetComponent<DragFusionBone>();
-		graft.FusionBone = Hidden("FusionBone", 1.5f, 0.5f, typeof(BoxCollider));
+		graft.FusionBone = Hidden("FusionBone", 1.5f, 0.5f);
 		graft.Pointer = Hidden("Pointer", 0f, 0f, typeof(BoxCollider));
 		graft.LowerBone = Make("LowerBone", 0f, -2f);
 		graft.UpperBone = Make("UpperBone", 0f, 1f);
