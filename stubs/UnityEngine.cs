@@ -372,7 +372,3 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(int sceneBuildIndex) { Engine.Record("scene " + sceneBuildIndex); }
 	}
 }
-
-namespace UnityEngine.UI
-{
-}
