@@ -9,24 +9,24 @@ public class DragRetractor : MonoBehaviour
 			this.ToolParticle.SetActive(false);
 			this.BaloonParticle.SetActive(false);
 			this.isDrag = false;
-			this.screenPoint = Camera.main.WorldToScreenPoint(base.gameObject.transform.position);
+			this.screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 			// The offset keeps the grab point under the cursor instead of snapping the pivot to
 			// it.
-			this.offset = base.gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f));
+			this.offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f));
 			// The Animator is off while the tool is held so it cannot overwrite the drag position.
 			// OnMouseUp turns it back on.
-			base.gameObject.GetComponent<Animator>().enabled = false;
-			iTween.ScaleTo(base.gameObject, iTween.Hash(new object[] { "x", 1.1f, "y", 1.1f, "time", 0.3f }));
+			gameObject.GetComponent<Animator>().enabled = false;
+			iTween.ScaleTo(gameObject, iTween.Hash("x", 1.1f, "y", 1.1f, "time", 0.3f));
 			if (this.count == 1)
 			{
 				this.Pointer.transform.position = new Vector3(0.54f, -0.92f, 0.0f);
-				iTween.RotateTo(base.gameObject, iTween.Hash(new object[] { "z", 20f, "time", 0.3f }));
+				iTween.RotateTo(gameObject, iTween.Hash("z", 20f, "time", 0.3f));
 				this.Pointer.SetActive(true);
 			}
 			if (this.count == 2)
 			{
 				this.Pointer.transform.position = new Vector3(0.1f, -0.92f, 0.0f);
-				iTween.RotateTo(base.gameObject, iTween.Hash(new object[] { "z", 200f, "time", 0.3f }));
+				iTween.RotateTo(gameObject, iTween.Hash("z", 200f, "time", 0.3f));
 				this.Pointer.SetActive(true);
 			}
 		}
@@ -38,58 +38,41 @@ public class DragRetractor : MonoBehaviour
 		{
 			if (this.count == 1)
 			{
-				iTween.RotateTo(base.gameObject, iTween.Hash(new object[] { "z", 0f, "time", 0.3f }));
-				iTween.MoveTo(base.gameObject, iTween.Hash(new object[] { "x", 0f, "y", -4f, "time", 0.3f }));
+				iTween.RotateTo(gameObject, iTween.Hash("z", 0f, "time", 0.3f));
+				iTween.MoveTo(gameObject, iTween.Hash("x", 0f, "y", -4f, "time", 0.3f));
 			}
 			if (this.count == 2)
 			{
-				iTween.RotateTo(base.gameObject, iTween.Hash(new object[] { "z", 220f, "time", 0.01f }));
-				iTween.MoveTo(base.gameObject, iTween.Hash(new object[] { "x", 0f, "y", -4.57f, "time", 0.3f }));
+				iTween.RotateTo(gameObject, iTween.Hash("z", 220f, "time", 0.01f));
+				iTween.MoveTo(gameObject, iTween.Hash("x", 0f, "y", -4.57f, "time", 0.3f));
 			}
-			iTween.ScaleTo(base.gameObject, iTween.Hash(new object[] { "x", 1f, "y", 1f, "time", 0.3f }));
-			base.gameObject.GetComponent<Animator>().enabled = true;
+			iTween.ScaleTo(gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 0.3f));
+			gameObject.GetComponent<Animator>().enabled = true;
 			this.Pointer.SetActive(false);
 		}
 	}
 
 	public void OpenDrag()
 	{
-		base.gameObject.GetComponent<Animator>().enabled = true;
+		gameObject.GetComponent<Animator>().enabled = true;
 		// Clearing this lets mouse events through again. It was set on the first placement, so the
 		// tool could not be grabbed while moving to its rest spot.
 		this.iscollide = false;
-		int num = this.count;
 		// count only goes from 1 to 2, because OpenDrag is only scheduled from the first
 		// placement.
-		this.count = num + 1;
+		this.count = this.count + 1;
 	}
 
 	public void OpenSkin()
 	{
 		// Both retractors share one duration and a linear ease, so they spread apart in step.
-		iTween.MoveTo(this.Retracter1, iTween.Hash(new object[]
-		{
-			"x",
-			1.59f,
-			"time",
-			1.1616f,
-			"easetype",
-			iTween.EaseType.linear
-		}));
-		iTween.MoveTo(this.Retracter2, iTween.Hash(new object[]
-		{
-			"x",
-			-0.98f,
-			"time",
-			1.1616f,
-			"easetype",
-			iTween.EaseType.linear
-		}));
+		iTween.MoveTo(this.Retracter1, iTween.Hash("x", 1.59f, "time", 1.1616f, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(this.Retracter2, iTween.Hash("x", -0.98f, "time", 1.1616f, "easetype", iTween.EaseType.linear));
 		this.SkinOpening.GetComponent<Animator>().enabled = true;
 		this.SkinOpening.GetComponent<AudioSource>().enabled = true;
 		// The string must match onComplete's name. The 2 s delay is longer than the 1.1616 s
 		// retractor tweens, so those end before the particles and next button appear.
-		base.Invoke("onComplete", 2f);
+		Invoke("onComplete", 2f);
 	}
 
 	private void OnMouseDrag()
@@ -98,13 +81,13 @@ public class DragRetractor : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f);
-		Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + this.offset;
-		base.transform.position = position2;
-		if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.Pointer.GetComponent<BoxCollider>().bounds))
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
+		transform.position = curPosition;
+		if (gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.Pointer.GetComponent<BoxCollider>().bounds))
 		{
-			base.gameObject.transform.position = new Vector3(0.0f, -6.7f, 0.0f);
-			iTween.RotateTo(base.gameObject, iTween.Hash(new object[] { "z", 220f, "time", 0.01f }));
+			gameObject.transform.position = new Vector3(0.0f, -6.7f, 0.0f);
+			iTween.RotateTo(gameObject, iTween.Hash("z", 220f, "time", 0.01f));
 			if (this.count == 1)
 			{
 				this.iscollide = true;
@@ -115,19 +98,7 @@ public class DragRetractor : MonoBehaviour
 				this.Retracter1.SetActive(true);
 				// iTween calls OpenDrag by name on this object when the move ends, so renaming it
 				// breaks the step.
-				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
-				{
-					"x",
-					0f,
-					"y",
-					-4.57f,
-					"time",
-					1f,
-					"oncompletetarget",
-					base.gameObject,
-					"oncomplete",
-					"OpenDrag"
-				}));
+				iTween.MoveTo(gameObject, iTween.Hash("x", 0f, "y", -4.57f, "time", 1f, "oncompletetarget", gameObject, "oncomplete", "OpenDrag"));
 			}
 			if (this.count == 2)
 			{
@@ -135,8 +106,8 @@ public class DragRetractor : MonoBehaviour
 				this.isDrag = true;
 				this.Pointer.SetActive(false);
 				this.Retracter2.SetActive(true);
-				base.gameObject.GetComponent<MeshRenderer>().enabled = false;
-				base.Invoke("OpenSkin", 0.3f);
+				gameObject.GetComponent<MeshRenderer>().enabled = false;
+				Invoke("OpenSkin", 0.3f);
 			}
 		}
 	}
@@ -145,17 +116,9 @@ public class DragRetractor : MonoBehaviour
 	{
 		this.BaloonParticle.SetActive(true);
 		this.ToolParticle.SetActive(true);
-		iTween.MoveTo(this.NextButton, iTween.Hash(new object[]
-		{
-			"x",
-			2.47f,
-			"time",
-			0.5f,
-			"easetype",
-			iTween.EaseType.linear
-		}));
+		iTween.MoveTo(this.NextButton, iTween.Hash("x", 2.47f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 		// Removing the component ends all mouse handling, so the step cannot repeat.
-		UnityEngine.Object.Destroy(base.gameObject.GetComponent<DragRetractor>());
+		Destroy(gameObject.GetComponent<DragRetractor>());
 	}
 
 	private Vector3 screenPoint;
