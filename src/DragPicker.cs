@@ -28,7 +28,7 @@ public class DragPicker : MonoBehaviour
 	/// Accumulated alpha for CottonEffect and the progress bar height; it grows 0.01 per drag frame
 	/// while overlapping.
 	/// </summary>
-	private float tmp;
+	private float progress;
 	
 	void OnMouseDown()
 	{
@@ -166,14 +166,14 @@ public class DragPicker : MonoBehaviour
 				// fill the bar and alpha.
 				if(CottonEffect.GetComponent<tk2dSprite>().color.a < 1)
 				{
-					tmp+=.01f;
-					pbar.transform.GetChild(0).transform.localScale= new Vector3(1,tmp,1);
-					CottonEffect.GetComponent<tk2dSprite>().color=new Color(1,1,1,tmp);
+					progress+=.01f;
+					pbar.transform.GetChild(0).transform.localScale= new Vector3(1,progress,1);
+					CottonEffect.GetComponent<tk2dSprite>().color=new Color(1,1,1,progress);
 				}
 			}
 		
 		}
-		// Strictly greater than 1 is needed; with 0.01 steps float drift pushes tmp just past 1
+		// Strictly greater than 1 is needed; with 0.01 steps float drift pushes progress just past 1
 		// before the overlap check stops adding.
 		if(CottonEffect.GetComponent<tk2dSprite>().color.a>1)
 		{
