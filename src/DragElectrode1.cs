@@ -80,7 +80,7 @@ public class DragElectrode1 : MonoBehaviour {
 		iTween.MoveTo (Electrode2, iTween.Hash ("x", -8f, "time", 1f, "easetype", iTween.EaseType.linear));
 		// The machine's 0.5 s exit finishes before the 1 s electrode exits, so onComplete runs
 		// while they are still moving.
-		iTween.MoveTo (Machine, iTween.Hash ("x", -8f,  "time", 0.5f, "easetype", iTween.EaseType.linear,"oncompleteTarget",gameObject,"oncomplete","onComplete"));
+		iTween.MoveTo (Machine, iTween.Hash ("x", -8f,  "time", 0.5f, "easetype", iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","onComplete"));
 
 	}
 
@@ -102,7 +102,7 @@ public class DragElectrode1 : MonoBehaviour {
 			// Exact float match on the other electrode's placed x (1). Only a fully placed partner
 			// counts.
 			if (Electrode2.transform.localPosition.x == 1f) {
-				iTween.MoveTo (Machine, iTween.Hash ("x", -0.3f, "time", 1f, "easetype", iTween.EaseType.linear, "oncompleteTarget", gameObject, "oncomplete", "ShowXrayAnim"));
+				iTween.MoveTo (Machine, iTween.Hash ("x", -0.3f, "time", 1f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "ShowXrayAnim"));
 
 				isMachine = true;
 			}

@@ -67,7 +67,7 @@ public class DragElectrode2 : MonoBehaviour {
 		Background.SetActive (false);
 		iTween.MoveTo (gameObject, iTween.Hash ("x", -8f, "time", 1f, "easetype", iTween.EaseType.linear));
 		iTween.MoveTo (Electrode2, iTween.Hash ("x", -8f, "time", 1f, "easetype", iTween.EaseType.linear));
-		iTween.MoveTo (Machine, iTween.Hash ("x", -8f,  "time", 0.5f, "easetype", iTween.EaseType.linear,"oncompleteTarget",gameObject,"oncomplete","onComplete"));
+		iTween.MoveTo (Machine, iTween.Hash ("x", -8f,  "time", 0.5f, "easetype", iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","onComplete"));
 	}
 
 	public void ShowXrayAnim()
@@ -93,7 +93,7 @@ public class DragElectrode2 : MonoBehaviour {
 			// Exact float match. The machine comes in only if the first electrode has finished its
 			// placing tween.
 			if (Electrode2.transform.localPosition.x == -0.3f) {
-				iTween.MoveTo (Machine, iTween.Hash ("x", -0.3f, "time", 1f, "easetype", iTween.EaseType.linear, "oncompleteTarget", gameObject, "oncomplete", "ShowXrayAnim"));
+				iTween.MoveTo (Machine, iTween.Hash ("x", -0.3f, "time", 1f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "ShowXrayAnim"));
 				isMachine = true;
 			}
 			isDrag = true;
