@@ -23,7 +23,6 @@ public class BackBoneSurgery : MonoBehaviour
 	}
 	public void onnextbuttonclick()
 	{
-		int Level = PlayerPrefs.GetInt("GameLevel");
 	    Application.LoadLevel("SmilyFace");
 	}
 	
@@ -57,7 +56,7 @@ public class BackBoneSurgery : MonoBehaviour
 		pointer.SetActive(false);
 		// Hides the fifth child of the wound animation and all its descendants.
 		woundanim.transform.GetChild(4).gameObject.SetActiveRecursively(false);
-		iTween.MoveTo(Pin,iTween.Hash("X",-0f,"time",0.3f,"easetype",iTween.EaseType.linear));
+		iTween.MoveTo(Pin,iTween.Hash("x",0f,"time",0.3f,"easetype",iTween.EaseType.linear));
 		Wound2.SetActive(true);
 		Wound2.GetComponent<Animator>().enabled=false;
 	}
