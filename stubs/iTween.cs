@@ -20,10 +20,10 @@ public class iTween : MonoBehaviour
 	string oncomplete;
 	GameObject oncompleteTarget;
 
-	/// <summary>Pairs of key and value; keys are compared regardless of case.</summary>
+	/// <summary>Pairs of key and value.</summary>
 	public static Hashtable Hash(params object[] args)
 	{
-		Hashtable hash = new Hashtable(StringComparer.OrdinalIgnoreCase);
+		Hashtable hash = new Hashtable();
 		for (int i = 0; i + 1 < args.Length; i += 2)
 			hash[args[i]] = args[i + 1];
 		return hash;
